@@ -1,0 +1,33 @@
+using Dock.Model.Mvvm.Controls;
+using JalvoZo.ViewModel;
+
+namespace JalvoZo.Docks;
+
+internal class DefaultDocumentDock : DocumentDock
+{
+    public DefaultDocumentDock()
+    {
+    }
+
+    /// <summary>
+    /// Does nothing when CanCreateDocument is false, which the factory sets for its layout dock.
+    /// </summary>
+    private void CreateNewDocument()
+    {
+        if (!CanCreateDocument)
+        {
+            return;
+        }
+
+        var document = new DefaultDocumentViewModel()
+        {
+            Title = "未命名",
+            Text = "",
+        };
+
+        // Each Factory call is skipped while the dock is not yet attached to a factory.
+        Factory?.AddDockable(this, document);
+        Factory?.SetActiveDockable(document);
+        Factory?.SetFocusedDockable(this, document);
+    }
+}
