@@ -1,3 +1,4 @@
+using CommunityToolkit.Mvvm.Input;
 using Dock.Model.Mvvm.Controls;
 using JalvoZo.ViewModel;
 
@@ -7,6 +8,7 @@ internal class DefaultDocumentDock : DocumentDock
 {
     public DefaultDocumentDock()
     {
+        CreateDocument = new RelayCommand(CreateNewDocument);
     }
 
     /// <summary>
