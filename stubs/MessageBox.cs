@@ -5,8 +5,11 @@ using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Controls.Primitives;
+using Avalonia.Input;
+using Avalonia.Interactivity;
 using Avalonia.Layout;
 using Avalonia.Media;
+using Avalonia.VisualTree;
 
 namespace Ursa.Controls;
 
@@ -62,12 +65,22 @@ public static class MessageBox
             }
         };
 
+        // Shown from a click, possibly while the caller waits in a nested dispatcher frame, the
+        // clicked control still holds the pointer: the first move hands it back, so that the
+        // buttons here can be pressed.
+        EventHandler<PointerEventArgs> releaseCapture = (_, e) =>
+        {
+            if (e.Pointer.Captured is Visual captured && !overlay.IsVisualAncestorOf(captured)) e.Pointer.Capture(null);
+        };
+        window.AddHandler(InputElement.PointerMovedEvent, releaseCapture, RoutingStrategies.Tunnel, true);
+
         foreach (var result in new[] { MessageBoxResult.OK, MessageBoxResult.Cancel })
         {
             var choice = new Button { Content = result.ToString() };
             choice.Click += (_, _) =>
             {
                 layer.Children.Remove(overlay);
+                window.RemoveHandler(InputElement.PointerMovedEvent, releaseCapture);
                 completion.TrySetResult(result);
             };
             buttons.Children.Add(choice);
