@@ -2,6 +2,7 @@ using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.Input;
+using Avalonia.Media;
 using Avalonia.Styling;
 using Avalonia.VisualTree;
 using Xunit;
@@ -82,7 +83,7 @@ public class ShellTests
         theme[0].MenuClickCommand!.Execute(theme[0]);
         Assert.Equal(ThemeVariant.Light, view.ActualThemeVariant);
         Assert.True(view.TryFindResource("BgBody", view.ActualThemeVariant, out var light));
-        Assert.NotEqual(dark, light);
+        Assert.NotEqual(((ISolidColorBrush)dark!).Color, ((ISolidColorBrush)light!).Color);
     }
 
     [AvaloniaFact]
