@@ -1,6 +1,9 @@
 using Avalonia.Headless.XUnit;
 using Avalonia.Threading;
+using Avalonia.VisualTree;
 using Dock.Model.Controls;
+using JalvoZo.Base.NavigationUnit;
+using JalvoZo.View;
 using JalvoZo.ViewModel;
 using Xunit;
 
@@ -22,7 +25,9 @@ public class NavigatorTests
 
         Assert.Equal(["概览", "报表"], Titles(view));
         Assert.Equal("报表", Documents(view).ActiveDockable!.Title);
-        Assert.IsType<DefaultDocumentViewModel>(Documents(view).ActiveDockable);
+        // The active tab shows its page through the view locator: the empty page's plain view.
+        var shown = window.GetVisualDescendants().OfType<DefaultDocumentView>().Single();
+        Assert.Single(shown.GetVisualDescendants().OfType<PageViewBase>());
     }
 
     [AvaloniaFact]
