@@ -14,8 +14,6 @@ public class LocalizeExtension(string key) : MarkupExtension
     /// </summary>
     public static ILocalizer? Localizer { get; set; }
 
-    public string Key { get; } = key;
-
     public override object ProvideValue(IServiceProvider serviceProvider) =>
-        new Binding($"[{Key}]") { Source = Localizer, Mode = BindingMode.OneWay };
+        new Binding($"[{key}]") { Source = Localizer, Mode = BindingMode.OneWay };
 }
