@@ -1,3 +1,4 @@
+using Avalonia.Threading;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Dock.Model.Controls;
 using JalvoZo.Docks;
@@ -32,7 +33,13 @@ public class ViewNavigator : ObservableObject, IViewNavigator
     {
         // The page showing the layout; it raises a change only on the first navigation.
         CurrentPage = _dockPage;
+        // The tab opens on the next dispatcher turn: one added in the same turn as a flyout item's
+        // click that rebuilds the menus (the language switch) was laid out but not drawn.
+        Dispatcher.UIThread.Post(() => OpenTab(navigateParams));
+    }
 
+    private void OpenTab(NavigateParams navigateParams)
+    {
         var documents = _factory.GetDockable<IDocumentDock>("Documents")!;
         var document = navigateParams.IsOpenOnceInTabbed
             ? documents.VisibleDockables?.OfType<DefaultDocumentViewModel>().FirstOrDefault(d => d.Id == navigateParams.CommandParameter)
