@@ -1,8 +1,5 @@
-using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
-using Avalonia.VisualTree;
 using JalvoZo.Base.i18nUnit.Localizer;
-using JalvoZo.ViewModel;
 using Xunit;
 
 namespace JalvoZo.Tests;
@@ -13,8 +10,8 @@ public class LocalizerTests
     public void Language_menu_switches_every_caption_to_English_and_back()
     {
         var (window, view) = Ui.Start();
-        var languages = view.TopUtilityMenus.Single(m => m.Key == "Language").Items.Cast<MenuItemViewModel>().ToList();
-        var search = window.GetVisualDescendants().OfType<TextBox>().First(t => t.Classes.Contains("Search"));
+        var languages = Ui.Children(view, "Language");
+        var search = Ui.Search(window);
 
         languages[1].MenuClickCommand!.Execute(languages[1]);
         Assert.Equal("JalvoZo Admin", view.LogoMenus.Text);
@@ -23,7 +20,7 @@ public class LocalizerTests
         Assert.Equal(["Overview", "Analysis", "Editor", "Reports"], view.SidebarMenus!.SelectMany(g => g.Items).Select(i => i.Text));
         Assert.Equal("Search menus", search.Watermark);
 
-        languages = view.TopUtilityMenus.Single(m => m.Key == "Language").Items.Cast<MenuItemViewModel>().ToList();
+        languages = Ui.Children(view, "Language");
         languages[0].MenuClickCommand!.Execute(languages[0]);
         Assert.Equal("JalvoZo 管理平台", view.LogoMenus.Text);
         Assert.Equal("仪表盘", view.SidebarMenus!.First().GroupName);

@@ -42,7 +42,7 @@ public class ShellTests
     public async Task Search_keeps_matching_items_in_their_groups_and_an_empty_one_brings_all_back()
     {
         var (window, view) = Ui.Start();
-        var search = window.GetVisualDescendants().OfType<TextBox>().First(t => t.Classes.Contains("Search"));
+        var search = Ui.Search(window);
 
         search.Text = "报";
         search.RaiseEvent(new KeyEventArgs { RoutedEvent = InputElement.KeyUpEvent });
@@ -74,7 +74,7 @@ public class ShellTests
     public void Theme_menu_sets_the_dark_variant_and_back()
     {
         var (_, view) = Ui.Start();
-        var theme = view.TopUtilityMenus.Single(m => m.Key == "Theme").Items.Cast<ViewModel.MenuItemViewModel>().ToList();
+        var theme = Ui.Children(view, "Theme");
 
         theme[1].MenuClickCommand!.Execute(theme[1]);
         Assert.Equal(ThemeVariant.Dark, view.ActualThemeVariant);

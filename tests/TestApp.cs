@@ -5,6 +5,7 @@ using Avalonia.Headless;
 using Avalonia.Input;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
+using JalvoZo.ViewModel;
 
 [assembly: AvaloniaTestApplication(typeof(JalvoZo.Tests.TestApp))]
 
@@ -49,6 +50,14 @@ public static class Ui
     /// </summary>
     public static Button Button(Window window, string @class, string? text = null) =>
         Buttons(window, @class).First(b => text is null || b.GetVisualDescendants().OfType<TextBlock>().Any(t => t.Text == text));
+
+    public static TextBox Search(Window window) => window.GetVisualDescendants().OfType<TextBox>().First(t => t.Classes.Contains("Search"));
+
+    /// <summary>
+    /// The children of a header menu, as the view holds them now.
+    /// </summary>
+    public static List<MenuItemViewModel> Children(DefaultEnterView view, string key) =>
+        view.TopUtilityMenus.Single(m => m.Key == key).Items.Cast<MenuItemViewModel>().ToList();
 
     public static void Click(Window window, Control control)
     {
