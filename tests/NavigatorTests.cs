@@ -62,6 +62,24 @@ public class NavigatorTests
         Assert.DoesNotContain(editor, Documents(view).VisibleDockables!);
     }
 
+    // A close that never ends its wait fails by the timeout, which takes an async test.
+    [AvaloniaFact(Timeout = 10000)]
+    public async Task A_failing_close_handler_ends_the_close_with_its_fault()
+    {
+        var (window, view) = Ui.Start();
+        Ui.Click(window, "SidebarMenuItem", "编辑器");
+        var editor = (DefaultDocumentViewModel)Documents(view).ActiveDockable!;
+        editor.ClosingAsync = async (_, _) =>
+        {
+            await Task.Yield();
+            throw new InvalidOperationException("closing failed");
+        };
+
+        await Task.Yield();
+        Assert.Throws<InvalidOperationException>(() => editor.Factory!.CloseDockable(editor));
+        Assert.Contains(editor, Documents(view).VisibleDockables!);
+    }
+
     [AvaloniaFact]
     public void Leaving_an_alert_page_asks_and_Cancel_keeps_page_and_highlight()
     {

@@ -29,10 +29,18 @@ public class DefaultDocumentViewModel : Document
 
     private async Task ShowCore(DocumentCloedEventArgs args, TaskCompletionSource<bool> tcs)
     {
-        if (ClosingAsync is not null)
-            await ClosingAsync(this, args);
-        // Set even when no handler is attached, so the wait above always ends.
-        tcs.TrySetResult(true);
+        try
+        {
+            if (ClosingAsync is not null)
+                await ClosingAsync(this, args);
+            // Set even when no handler is attached, so the wait above always ends.
+            tcs.TrySetResult(true);
+        }
+        catch (Exception e)
+        {
+            // A failing handler ends the wait too, and the close throws its fault.
+            tcs.TrySetException(e);
+        }
     }
 
     public PageViewModelBase? CurrentPage

@@ -17,12 +17,13 @@ public static class Extensions
 
     /// <summary>
     /// Keeps the dispatcher running in a nested frame until the task ends, so UI work that the task
-    /// awaits can finish.
+    /// awaits can finish. A faulted task's exception is thrown here.
     /// </summary>
     public static void WaitOnDispatcherFrame(this Task task)
     {
         var frame = new DispatcherFrame();
         task.ContinueWith(_ => frame.Continue = false, TaskScheduler.Default);
         Dispatcher.UIThread.PushFrame(frame);
+        task.GetAwaiter().GetResult();
     }
 }
