@@ -396,7 +396,7 @@ namespace JalvoZo
         private async Task LoadSidebarMenus(MenuItemViewModel menuItem)
         {
             // Leaving a page flagged IsAlertWhenExit asks first. On Cancel, the previous top and
-            // sidebar highlights are restored and the sidebar is left unchanged. This assumes
+            // sidebar highlights are restored and the sidebar keeps its entries. This assumes
             // _lastTopMenuItem was set whenever _lastSubMenuItem was.
             if (this._lastSubMenuItem is not null && this._lastSubMenuItem.IsAlertWhenExit)
             {
@@ -404,6 +404,14 @@ namespace JalvoZo
                 if (result == MessageBoxResult.Cancel)
                 {
                     menuItem.IsActive = false;
+                    // After a language switch the header was rebuilt: the entries that stay are
+                    // found again in it by key, and the sidebar is rebuilt in the new culture.
+                    if (!ToolbarMenus.Contains(_lastTopMenuItem!))
+                    {
+                        _lastTopMenuItem = ToolbarMenus.First(x => x.Key == _lastTopMenuItem!.Key);
+                        _originalSidebarMenus = this.SidebarMenus = ParseGroupDictionary(_menuItems.First(x => x.Key == _lastTopMenuItem.Key).Items.Select(_menuItemToViewModel));
+                        _lastSubMenuItem = SidebarMenus!.SelectMany(g => g.Items).First(x => x.Key == _lastSubMenuItem!.Key);
+                    }
                     _lastTopMenuItem!.IsActive = true;
                     _lastSubMenuItem!.IsActive = true;
                     return;
@@ -440,7 +448,9 @@ namespace JalvoZo
             }
             else
             {
-                firstMenuBtn.MenuClickCommand?.Execute(firstMenuBtn);
+                // Run with the sidebar's own instance of that entry, so that the entry recorded as
+                // open is the one shown.
+                firstMenuBtn.MenuClickCommand?.Execute(SidebarMenus?.SelectMany(g => g.Items).FirstOrDefault(t => t.Key == firstMenuBtn.Key));
             }
 
             // Cleared right after Execute returns, so any later sidebar clicks ask for
