@@ -57,7 +57,7 @@ namespace JalvoZo
                 IsOpenOnceInTabbed = x.IsOpenOnceInTabbed,
                 Icon = string.IsNullOrWhiteSpace(x.Icon) ? null : StreamGeometry.Parse(x.Icon),
                 CommandParameter = x.CommandParameter,
-                Items = x.Items.Cast<MenuItemModel>().Select(_menuItemToViewModel).Cast<IMenuButtonItem>().ToList(),
+                Items = x.Items.Select(_menuItemToViewModel).Cast<IMenuButtonItem>().ToList(),
                 Group = _l[x.GroupLocaleKey]
             };
             // The localized caption becomes the title passed to navigation. The command is null
@@ -109,7 +109,7 @@ namespace JalvoZo
             IViewNavigator viewNavigator)
         {
             this._l = localizer;
-            this._menuItems = menuContext.Menus.Cast<MenuItemModel>().ToList();
+            this._menuItems = menuContext.Menus.ToList();
             // Search waits 500 ms after the last key before filtering.
             this._debounce = new Base.Helpers.Debounce(500);
             this._viewNavigator = viewNavigator;
@@ -127,7 +127,7 @@ namespace JalvoZo
 
             // Pressing on the header starts a move drag of the main window, but only when there is
             // a main window.
-            if (mainWindow is Window) (mainWindow as Window)!.BeginMoveDrag(e);
+            mainWindow?.BeginMoveDrag(e);
         }
 
         private void SerachMenuKeyUp(object? sender, KeyEventArgs e)
@@ -262,7 +262,7 @@ namespace JalvoZo
                 case MenuClickCommandType.OpenURL:
                     return new RelayCommand<MenuItemViewModel>(menuItem =>
                     {
-                        string url = menuItem?.CommandParameter?.ToString()!;
+                        string url = menuItem?.CommandParameter!;
                         Process.Start(new ProcessStartInfo() { FileName = url, UseShellExecute = true });
                     });
                 case MenuClickCommandType.SidebarExpandedOrCollapse:
@@ -279,16 +279,15 @@ namespace JalvoZo
                     return new RelayCommand<MenuItemViewModel>(menuItem =>
                     {
                         var mainWindow = Application.Current!.ApplicationLifetime.GetMainWindow();
-                        if (mainWindow is Window) (mainWindow as Window)!.Close();
+                        mainWindow?.Close();
                     });
                 case MenuClickCommandType.ToggleMaximize:
                     return new RelayCommand<MenuItemViewModel>(menuItem =>
                     {
                         var mainWindow = Application.Current!.ApplicationLifetime.GetMainWindow();
 
-                        if (mainWindow is Window)
+                        if (mainWindow is Window wnd)
                         {
-                            var wnd = (mainWindow as Window)!;
                             // Normal goes to FullScreen, and both FullScreen and Maximized go back
                             // to Normal.
                             wnd.WindowState = wnd.WindowState switch
@@ -325,9 +324,8 @@ namespace JalvoZo
                     {
                         var mainWindow = Application.Current!.ApplicationLifetime.GetMainWindow();
 
-                        if (mainWindow is Window)
+                        if (mainWindow is Window wnd)
                         {
-                            var wnd = (mainWindow as Window)!;
                             // Minimizing an already minimized window is skipped.
                             if (wnd.WindowState != WindowState.Minimized)
                                 wnd.WindowState = WindowState.Minimized;
@@ -423,7 +421,7 @@ namespace JalvoZo
             var items = _menuItems.FirstOrDefault(x => x.Key == menuItem?.Key)?.Items;
             // The full list is kept in _originalSidebarMenus because search always filters from
             // it. Filtering the already filtered SidebarMenus would lose items for good.
-            _originalSidebarMenus = this.SidebarMenus = ParseGroupDictionary(items?.Cast<MenuItemModel>().Select(_menuItemToViewModel));
+            _originalSidebarMenus = this.SidebarMenus = ParseGroupDictionary(items?.Select(_menuItemToViewModel));
 
             var firstMenuBtn = menuItem?.Items?.FirstOrDefault();
             MenuItemViewModel? firstSubMenu = null;
