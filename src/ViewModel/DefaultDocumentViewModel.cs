@@ -6,7 +6,7 @@ namespace JalvoZo.ViewModel;
 
 public class DefaultDocumentViewModel : Document
 {
-    private PageViewModelBase? _CurrentPage;
+    private PageViewModelBase? _currentPage;
 
     /// <summary>
     /// Optional async handler asked before closing; it may set args.Handled to decide the outcome.
@@ -45,8 +45,8 @@ public class DefaultDocumentViewModel : Document
 
     public PageViewModelBase? CurrentPage
     {
-        get => _CurrentPage;
-        set => SetProperty(ref _CurrentPage, value);
+        get => _currentPage;
+        set => SetProperty(ref _currentPage, value);
     }
 
     public string Text
