@@ -40,7 +40,7 @@ namespace JalvoZo
         private ObservableCollection<KeyValueGroup>? _originalSidebarMenus;
         private ILocalizer _l;
         private List<MenuItemModel> _menuItems;
-        private Base.Helpers.Debounce _debounce;
+        private Debounce _debounce;
         private IViewNavigator _viewNavigator;
         
         #region Properties
@@ -111,7 +111,7 @@ namespace JalvoZo
             this._l = localizer;
             this._menuItems = menuContext.Menus.ToList();
             // Search waits 500 ms after the last key before filtering.
-            this._debounce = new Base.Helpers.Debounce(500);
+            this._debounce = new Debounce(500);
             this._viewNavigator = viewNavigator;
             // CurrentPage follows the navigator from here on, which is what the content area
             // shows.
@@ -299,22 +299,22 @@ namespace JalvoZo
 
                             // The icon is swapped only on the user button whose key matches the
                             // clicked item; without a match nothing else changes.
-                            var temp = UserButtonsMenus.FirstOrDefault(t => t.Key == menuItem.Key);
+                            var userButton = UserButtonsMenus.FirstOrDefault(t => t.Key == menuItem.Key);
                         
-                            if (temp != null)
+                            if (userButton != null)
                             {
                                 // The icon is chosen from the window state after the toggle.
                                 if (wnd.WindowState != WindowState.FullScreen)
-                                    temp.Icon = StreamGeometry.Parse("M444.3 539.9L202 782.2 199.8 563c0-16.5-13.5-30-30-30s-30 13.5-30 30l2.2 285.1c0 8.8 3.8 16.7 9.8 22.2 5.5 6 13.4 9.8 22.2 9.8h295.6c16.5 0 30-13.5 30-30s-13.5-30-30-30H248.9l237.8-237.8c11.7-11.7 11.7-30.8 0-42.4-11.6-11.6-30.7-11.6-42.4 0zM578.1 488l242.3-242.3 2.2 219.2c0 16.5 13.5 30 30 30s30-13.5 30-30l-2.2-285.1c0-8.8-3.8-16.7-9.8-22.2-5.5-6-13.4-9.8-22.2-9.8H552.8c-16.5 0-30 13.5-30 30s13.5 30 30 30h220.7L535.7 445.6c-11.7 11.7-11.7 30.8 0 42.4 11.7 11.7 30.8 11.7 42.4 0z");
+                                    userButton.Icon = StreamGeometry.Parse("M444.3 539.9L202 782.2 199.8 563c0-16.5-13.5-30-30-30s-30 13.5-30 30l2.2 285.1c0 8.8 3.8 16.7 9.8 22.2 5.5 6 13.4 9.8 22.2 9.8h295.6c16.5 0 30-13.5 30-30s-13.5-30-30-30H248.9l237.8-237.8c11.7-11.7 11.7-30.8 0-42.4-11.6-11.6-30.7-11.6-42.4 0zM578.1 488l242.3-242.3 2.2 219.2c0 16.5 13.5 30 30 30s30-13.5 30-30l-2.2-285.1c0-8.8-3.8-16.7-9.8-22.2-5.5-6-13.4-9.8-22.2-9.8H552.8c-16.5 0-30 13.5-30 30s13.5 30 30 30h220.7L535.7 445.6c-11.7 11.7-11.7 30.8 0 42.4 11.7 11.7 30.8 11.7 42.4 0z");
                                 else
-                                    temp.Icon = StreamGeometry.Parse("M449.92 543.36C449.92 520.96 431.36 512 410.24 512L97.92 512c-17.92 0-32 14.08-32 32 0 17.92 14.08 32 32 32l242.56 0-267.52 267.52c-12.16 12.16-12.16 31.36 0 43.52 12.16 12.16 31.36 12.16 43.52 0l269.44-269.44 0 246.4c0 17.920 14.08 32 32 32 17.92 0 32-14.08 32-32l0-320M865.92 384 622.72 384l267.52-267.52c12.16-12.16 12.16-31.36 0-43.52-12.16-12.16-31.36-12.16-43.52 0L577.92 342.4 577.92 96C577.92 78.08 563.2 64 545.92 64c-17.92 0-32 14.08-32 32l0 320c0 0.64 0.64 1.28 0.64 1.92 0 8.32 2.56 16.64 8.96 22.4C531.2 448.64 542.72 451.2 552.96 448l312.32 0c17.92 0 32-14.08 32-32C897.92 398.08 883.2 384 865.92 384z");
+                                    userButton.Icon = StreamGeometry.Parse("M449.92 543.36C449.92 520.96 431.36 512 410.24 512L97.92 512c-17.92 0-32 14.08-32 32 0 17.92 14.08 32 32 32l242.56 0-267.52 267.52c-12.16 12.16-12.16 31.36 0 43.52 12.16 12.16 31.36 12.16 43.52 0l269.44-269.44 0 246.4c0 17.920 14.08 32 32 32 17.92 0 32-14.08 32-32l0-320M865.92 384 622.72 384l267.52-267.52c12.16-12.16 12.16-31.36 0-43.52-12.16-12.16-31.36-12.16-43.52 0L577.92 342.4 577.92 96C577.92 78.08 563.2 64 545.92 64c-17.92 0-32 14.08-32 32l0 320c0 0.64 0.64 1.28 0.64 1.92 0 8.32 2.56 16.64 8.96 22.4C531.2 448.64 542.72 451.2 552.96 448l312.32 0c17.92 0 32-14.08 32-32C897.92 398.08 883.2 384 865.92 384z");
 
                                 // Re-adding the same items makes the ItemsControl rebuild their
                                 // buttons, so the new Icon is bound freshly. Order and count of
                                 // the buttons stay the same.
-                                var tempCollection = UserButtonsMenus.ToList();
+                                var userButtons = UserButtonsMenus.ToList();
                                 UserButtonsMenus.Clear();
-                                foreach (var button in tempCollection)
+                                foreach (var button in userButtons)
                                     UserButtonsMenus.Add(button);
                             }
                         }
@@ -461,7 +461,6 @@ namespace JalvoZo
                 // key, so its highlight lands on the instance the sidebar actually shows.
                 firstSubMenu = SidebarMenus?.FirstOrDefault(g => g.GroupName == firstMenuBtn.Group)?.Items?.FirstOrDefault(t => t.Key == firstMenuBtn?.Key);
                 if (firstSubMenu is not null) firstSubMenu.IsActive = true;
-                firstSubMenu = null;
             }
         }
 
